@@ -1,0 +1,7 @@
+public enum JoytickMode
+{
+    Static,
+    Dynamic1,
+    Dynamic2,
+    Dynamic3
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class SoundController : MonoBehaviour {
+
+    public static SoundController Intance;
+    public AudioSource AudioStartGame;
+
+    private void Awake()
+    {
+        Intance = this;
+    }
+}
