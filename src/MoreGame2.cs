@@ -12,8 +12,8 @@ public class MoreGame2 : MonoBehaviour
     private string _moregamelink = "https://ads.moregames.example/service/mobile/getlistimageitem?id_item=3&page=1&id_client=1";
 
     /// <summary>
-    /// A failed download clears _isLoaded, so the next enable downloads again and adds every click
-    /// listener a second time.
+    /// A failed download clears _isLoaded, so the next enable downloads again and sets the click
+    /// listeners anew.
     /// </summary>
     void OnEnable()
     {
@@ -30,6 +30,7 @@ public class MoreGame2 : MonoBehaviour
             // Each lambda keeps its own index copy, and the link is read at tap time from whatever
             // MoregameInfor holds then.
             var iindex = i;
+            img.GetComponent<Button>().onClick.RemoveAllListeners();
             img.GetComponent<Button>().onClick.AddListener(()=> Application.OpenURL(MoregameInfor[iindex]));
             i++;
         }
