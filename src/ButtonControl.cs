@@ -37,8 +37,8 @@ public class ButtonControl : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     [SerializeField]
     public bool ScaleWhenPress;
 
-    private Vector2 _normalScale;
-    private Vector2 _pressScale;
+    private Vector3 _normalScale;
+    private Vector3 _pressScale;
 
     private Image _render;
     #endregion

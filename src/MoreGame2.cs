@@ -12,15 +12,13 @@ public class MoreGame2 : MonoBehaviour
     private string _moregamelink = "https://ads.moregames.example/service/mobile/getlistimageitem?id_item=3&page=1&id_client=1";
 
     /// <summary>
-    /// A failed download clears _isLoaded, so the next enable downloads again and sets the click
-    /// listeners anew.
+    /// _isLoaded is set once the feed is downloaded, so the next enable after a failed or stopped
+    /// download downloads again and sets the click listeners anew.
     /// </summary>
     void OnEnable()
     {
         if (_isLoaded)
             return;
-
-        _isLoaded = true;
 
         LoadMoregameData();
 

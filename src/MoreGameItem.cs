@@ -52,7 +52,7 @@ public class MoreGameItem : Image, IPointerClickHandler
         // timeScale is 0.
         this.DOColor(Color.white, 0.3f).SetUpdate(true);
         transform.localScale = new Vector3(0.5f,0.5f,1);
-        transform.DOScale(Vector2.one, 0.3f).SetUpdate(true);
+        transform.DOScale(Vector3.one, 0.3f).SetUpdate(true);
     }
 
     public void PlayerAnimation()
@@ -60,6 +60,6 @@ public class MoreGameItem : Image, IPointerClickHandler
         color = new Color(0, 0, 0, 0);
         transform.localScale = new Vector3(0.5f, 0.5f, 1);
         this.DOColor(Color.white, 0.3f).SetUpdate(true);
-        transform.DOScale(Vector2.one, 0.3f).SetUpdate(true);
+        transform.DOScale(Vector3.one, 0.3f).SetUpdate(true);
     }
 }

@@ -138,17 +138,17 @@ public class MonoBehaviour : Behaviour
 
     public void StartCoroutine(IEnumerator routine)
     {
-        if (routine.MoveNext()) Host.coroutines.Add(routine);
+        if (routine.MoveNext()) Host.coroutines.Add((this, routine));
     }
 
     public static void print(object message) => Debug.Log(message);
 }
 
-// The host's player loop: one call is one frame.
+// The host's player loop: one call is one frame. A coroutine stops once its object is inactive.
 public static class Host
 {
     internal static readonly List<MonoBehaviour> behaviours = new();
-    internal static readonly List<IEnumerator> coroutines = new();
+    internal static readonly List<(MonoBehaviour, IEnumerator)> coroutines = new();
 
     public static void Frame()
     {
@@ -160,8 +160,8 @@ public static class Host
             behaviour.Call("Start");
         }
         foreach (var behaviour in live) behaviour.Call("Update");
-        foreach (var routine in pending)
-            if (!routine.MoveNext()) coroutines.Remove(routine);
+        foreach (var (owner, routine) in pending)
+            if (!owner.gameObject.activeInHierarchy || !routine.MoveNext()) coroutines.Remove((owner, routine));
     }
 }
 
@@ -189,6 +189,7 @@ public record struct Vector2(float x, float y)
 public record struct Vector3(float x, float y, float z = 0)
 {
     public static Vector3 one => new Vector3(1, 1, 1);
+    public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 }
 
 public record struct Color(float r, float g, float b, float a)

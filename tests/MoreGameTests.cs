@@ -36,7 +36,7 @@ public class MoreGameTests
         Assert.Equal(new object[] { "Stack Tower", "Color Lines" }, items.Select(gameName.GetValue));
         Assert.Equal(new Vector2(120, 80), ((RectTransform)items[0].transform).sizeDelta);
         Assert.Equal(new Vector2(100, 100), ((RectTransform)items[1].transform).sizeDelta);
-        Assert.All(items, item => Assert.Equal((Color.white, 1f), (item.color, item.transform.localScale.x)));
+        Assert.All(items, item => Assert.Equal((Color.white, Vector3.one), (item.color, item.transform.localScale)));
         items[1].OnPointerClick(null);
         Assert.Equal(new[] { "https://play.moregames.example/color-lines" }, Application.openedURLs);
 
@@ -61,6 +61,9 @@ public class MoreGameTests
     public void JsonFeedShowsThreeImagesAndATapOpensItsLink()
     {
         var panel = Scenes.MoreGame2Panel();
+        panel.gameObject.SetActive(true);
+        panel.OnButtonQuitClick();
+        Frames(2);
         panel.gameObject.SetActive(true);
         Frames(2);
         Assert.Contains(Ad + 3, PlayerPrefs.GetString("moregame"));
