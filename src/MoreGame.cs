@@ -61,7 +61,7 @@ public class MoreGame : MonoBehaviour
         {
             // The first call only creates the prefab; its Awake sets Instance and starts loading,
             // so replay works only on later calls.
-            Instantiate(Resources.Load<GameObject>("MoreGame").gameObject);
+            Instantiate(Resources.Load<GameObject>("MoreGame"));
         }
         else
         {

@@ -41,7 +41,6 @@ public class GameObject : Object
         transform = Add(new RectTransform());
     }
 
-    public GameObject gameObject => this;
     public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
     public T AddComponent<T>() where T : Component, new() => Add(new T());
