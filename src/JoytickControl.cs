@@ -38,9 +38,9 @@ public class JoytickControl : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 
 	void Start ()
 	{	
-		// Mode is read from the saved "Joytick" setting and defaults to value 2 when unset,
+		// Mode is read from the saved "Joytick" setting and defaults to Dynamic2 when unset,
 		// overriding the inspector value.
-		JoytickMode = (JoytickMode)PlayerPrefs.GetInt("Joytick",2);
+		JoytickMode = (JoytickMode)PlayerPrefs.GetInt("Joytick",(int)JoytickMode.Dynamic2);
 		// The parent must hold the Canvas; touch conversion depends on its camera and size.
 		MyCanvas = transform.parent.GetComponent<Canvas>();
 		_defaultPosition = Joytick.anchoredPosition;
