@@ -19,7 +19,7 @@ public class JoytickModeControl : MonoBehaviour
     {
         // The button's index in ListModes becomes the mode value, so list order must match
         // JoytickMode; an unlisted button gives -1.
-        Joytick.JoytickMode = (JoytickMode) this.ListModes.IndexOf(button);
+        Joytick.JoytickMode = (JoytickMode) ListModes.IndexOf(button);
         SelectObject.anchoredPosition = new Vector2(SelectObject.anchoredPosition.x, button.anchoredPosition.y);
         // The marker pops from half size back to full over 0.2 s with an overshoot.
         SelectObject.localScale = new Vector3(0.5f,0.5f);
