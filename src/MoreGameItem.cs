@@ -20,7 +20,7 @@ public class MoreGameItem : Image, IPointerClickHandler
     {
         base.Start();
         // Starts fully transparent so nothing shows until the downloaded image fades in.
-        color = new Color(0,0,0,0);
+        color = Color.clear;
     }
 
     public void Init(string gameName, string gameLink, string imgLink)
@@ -57,7 +57,7 @@ public class MoreGameItem : Image, IPointerClickHandler
 
     public void PlayerAnimation()
     {
-        color = new Color(0, 0, 0, 0);
+        color = Color.clear;
         transform.localScale = new Vector3(0.5f, 0.5f, 1);
         this.DOColor(Color.white, 0.3f).SetUpdate(true);
         transform.DOScale(Vector3.one, 0.3f).SetUpdate(true);

@@ -194,6 +194,7 @@ public record struct Vector3(float x, float y, float z = 0)
 public record struct Color(float r, float g, float b, float a)
 {
     public static Color white => new Color(1, 1, 1, 1);
+    public static Color clear => new Color(0, 0, 0, 0);
 }
 
 public record struct Rect(float x, float y, float width, float height);
