@@ -33,7 +33,7 @@ public class JoytickControl : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 
 	private Vector2 _defaultPosition;
 	private bool _onDrag;
-	private Vector2 _tempPosition;
+	private Vector2 _touchPosition;
     #endregion
 
 	void Start ()
@@ -127,9 +127,9 @@ public class JoytickControl : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 
 		// Touch height is capped at 400 canvas units, keeping the joystick in the lower screen
 		// area.
-		if(_tempPosition.y > 400)
+		if(_touchPosition.y > 400)
 		{
-			_tempPosition.y = 400;
+			_touchPosition.y = 400;
 		}
 		if(JoytickMode == JoytickMode.Static)
 		{
@@ -137,7 +137,7 @@ public class JoytickControl : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 		}
 		else if(JoytickMode == JoytickMode.Dynamic1)
 		{
-			Thumb.anchoredPosition = _tempPosition;
+			Thumb.anchoredPosition = _touchPosition;
 			if((Thumb.anchoredPosition - Joytick.anchoredPosition).magnitude > Radius)
 			{
 				// Drags the base behind the thumb so the two stay exactly Radius apart.
@@ -146,13 +146,13 @@ public class JoytickControl : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 		}
 		else if(JoytickMode == JoytickMode.Dynamic2)
 		{
-			Thumb.anchoredPosition = _tempPosition;
-			Joytick.anchoredPosition = _tempPosition;
+			Thumb.anchoredPosition = _touchPosition;
+			Joytick.anchoredPosition = _touchPosition;
 		}
 		else if(JoytickMode == JoytickMode.Dynamic3)
 		{
-			Thumb.anchoredPosition = _tempPosition;
-			Joytick.anchoredPosition = _tempPosition;
+			Thumb.anchoredPosition = _touchPosition;
+			Joytick.anchoredPosition = _touchPosition;
 		}
 		// Delta is a unit direction, or zero when thumb and base coincide, as in Dynamic2 and
 		// Dynamic3 on press.
@@ -171,9 +171,9 @@ public class JoytickControl : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 	{
 		GetPosition();
 
-		if(_tempPosition.y > 400)
+		if(_touchPosition.y > 400)
 		{
-			_tempPosition.y = 400;
+			_touchPosition.y = 400;
 		}
 
 		_onDrag = true;
@@ -187,7 +187,7 @@ public class JoytickControl : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 		// finger.
 		if(JoytickMode == JoytickMode.Dynamic1 || JoytickMode == JoytickMode.Dynamic3)
 		{
-			Thumb.anchoredPosition = Vector2.Lerp(Thumb.anchoredPosition, _tempPosition, Time.deltaTime * 10);
+			Thumb.anchoredPosition = Vector2.Lerp(Thumb.anchoredPosition, _touchPosition, Time.deltaTime * 10);
 			if((Thumb.anchoredPosition - Joytick.anchoredPosition).magnitude > Radius)
 			{
 				Joytick.anchoredPosition = Thumb.anchoredPosition - (Thumb.anchoredPosition - Joytick.anchoredPosition).normalized * Radius; 
@@ -202,15 +202,15 @@ public class JoytickControl : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 	private void StaticMode()
 	{
 		// Clamps the target onto the circle of Radius around the base, then eases toward it.
-		if((_tempPosition - Joytick.anchoredPosition ).magnitude > Radius)
+		if((_touchPosition - Joytick.anchoredPosition ).magnitude > Radius)
 		{
 			Thumb.anchoredPosition = Vector2.Lerp(Thumb.anchoredPosition, 
-			                                      Joytick.anchoredPosition + (_tempPosition - Joytick.anchoredPosition ).normalized * Radius, 
+			                                      Joytick.anchoredPosition + (_touchPosition - Joytick.anchoredPosition ).normalized * Radius, 
 			                                      Time.deltaTime * 20);
 		}
 		else
 		{
-			Thumb.anchoredPosition = Vector2.Lerp(Thumb.anchoredPosition, _tempPosition, Time.deltaTime * 20);
+			Thumb.anchoredPosition = Vector2.Lerp(Thumb.anchoredPosition, _touchPosition, Time.deltaTime * 20);
 		}
 	}
 
@@ -226,7 +226,7 @@ public class JoytickControl : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 			{
 				if(CheckPoint(Input.GetTouch(i).position))
 				{
-					_tempPosition = ConvertToCanvasPoint(Input.GetTouch(i).position);	
+					_touchPosition = ConvertToCanvasPoint(Input.GetTouch(i).position);	
 					break;
 				}
 			}
