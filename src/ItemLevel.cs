@@ -10,10 +10,10 @@ public class ItemLevel : MonoBehaviour {
     
 	}
 
-    public void SetLevel(int _Level)
+    public void SetLevel(int level)
     {
-        Level = _Level;
-        TxtLevel.text = "#"+_Level;
+        Level = level;
+        TxtLevel.text = "#"+level;
         // Call once per button: every call adds another LevelClick listener, so a second call
         // makes one tap run it twice.
         GetComponent<Button>().onClick.AddListener(LevelClick);

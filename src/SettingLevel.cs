@@ -10,13 +10,13 @@ public class SettingLevel : MonoBehaviour {
     private void InitStart()
     {
         // Levels are numbered from 1 in hierarchy order, board by board, under the first child.
-        int u = 1;
+        int number = 1;
         foreach (Transform board in transform.GetChild(0))
         {
             foreach (Transform level in board)
             {                
                 // Every child of a board must carry ItemLevel.
-                level.gameObject.GetComponent<ItemLevel>().SetLevel(u++);
+                level.gameObject.GetComponent<ItemLevel>().SetLevel(number++);
             }
         }
 
