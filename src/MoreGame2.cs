@@ -27,9 +27,9 @@ public class MoreGame2 : MonoBehaviour
         {
             // Each lambda keeps its own index copy, and the link is read at tap time from whatever
             // MoregameInfor holds then.
-            var iindex = i;
+            var index = i;
             img.GetComponent<Button>().onClick.RemoveAllListeners();
-            img.GetComponent<Button>().onClick.AddListener(()=> Application.OpenURL(MoregameInfor[iindex]));
+            img.GetComponent<Button>().onClick.AddListener(()=> Application.OpenURL(MoregameInfor[index]));
             i++;
         }
     }
