@@ -16,7 +16,7 @@ public class SettingLevel : MonoBehaviour {
             foreach (Transform level in board)
             {                
                 // Every child of a board must carry ItemLevel.
-                level.gameObject.GetComponent<ItemLevel>().SetLevel(number++);
+                level.GetComponent<ItemLevel>().SetLevel(number++);
             }
         }
 
